@@ -82,19 +82,19 @@ public class levelHandler : MonoBehaviour
         // below. The three scene arrays must have at least four entries each.
         if (selectedLevel <= 4)
         {
-            GameObject obj = Instantiate(scens[0], scenPositions[0].position, Quaternion.Euler(sceneRotaion[0])) as GameObject;
+            Instantiate(scens[0], scenPositions[0].position, Quaternion.Euler(sceneRotaion[0]));
         }
         else if (selectedLevel >= 5 && selectedLevel <= 9)
         {
-            GameObject obj = Instantiate(scens[1], scenPositions[1].position, Quaternion.Euler(sceneRotaion[1])) as GameObject;
+            Instantiate(scens[1], scenPositions[1].position, Quaternion.Euler(sceneRotaion[1]));
         }
         else if (selectedLevel >= 10 && selectedLevel <= 12)
         {
-            GameObject obj = Instantiate(scens[2], scenPositions[2].position, Quaternion.Euler(sceneRotaion[2])) as GameObject;
+            Instantiate(scens[2], scenPositions[2].position, Quaternion.Euler(sceneRotaion[2]));
         }
         else if (selectedLevel >= 13 && selectedLevel <= 16)
         {
-            GameObject obj = Instantiate(scens[3], scenPositions[3].position, Quaternion.Euler(sceneRotaion[3])) as GameObject;
+            Instantiate(scens[3], scenPositions[3].position, Quaternion.Euler(sceneRotaion[3]));
         }
         // Measured once per enable, so a later change of resolution or orientation does not resize
         // the tutorial overlay.

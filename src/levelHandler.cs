@@ -115,7 +115,7 @@ public class levelHandler : MonoBehaviour
 
 
         //**** setting pre defined objective objects
-        currnetMenus = GameObject.Instantiate(GameOn) as GameObject;
+        currnetMenus = GameObject.Instantiate(GameOn);
         // worldPositionStays is false, so the menu keeps the prefab's own local layout under
         // parentObject instead of its world position.
         currnetMenus.transform.SetParent(parentObject.transform, false);

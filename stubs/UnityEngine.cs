@@ -18,10 +18,10 @@ namespace UnityEngine
 
         public static implicit operator bool(Object obj) => obj != null;
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            Transform source = ((GameObject)original).transform;
-            return Instantiate(original, source.position, source.rotation);
+            Transform source = (original as GameObject).transform;
+            return (T)Instantiate(original, source.position, source.rotation);
         }
 
         /// <summary>

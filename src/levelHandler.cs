@@ -53,7 +53,7 @@ public class levelHandler : MonoBehaviour
     public Transform oilDrumPosLvl10;
     public Timer timer;
     public GameObject GameOn;
-    GameObject currnetMenus;
+    GameObject currentMenus;
     public Transform parentObject;
     public GameObject healtbar;
     MissonObjective missonObjective;
@@ -115,10 +115,10 @@ public class levelHandler : MonoBehaviour
 
 
         //**** setting pre defined objective objects
-        currnetMenus = GameObject.Instantiate(GameOn);
+        currentMenus = GameObject.Instantiate(GameOn);
         // worldPositionStays is false, so the menu keeps the prefab's own local layout under
         // parentObject instead of its world position.
-        currnetMenus.transform.SetParent(parentObject.transform, false);
+        currentMenus.transform.SetParent(parentObject.transform, false);
 
         if (healtbar)
         {

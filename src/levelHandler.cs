@@ -715,9 +715,9 @@ public class levelHandler : MonoBehaviour
     /// </summary>
     public bool AllowToMovePlayer()
     {
-        foreach (int levels in levelInPlayerNotMove)
+        foreach (int level in levelInPlayerNotMove)
         {
-            if (selectedLevel == levels)
+            if (selectedLevel == level)
             {
                 return false;
             }

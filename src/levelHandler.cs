@@ -66,7 +66,7 @@ public class levelHandler : MonoBehaviour
     Rect rectFullScreen;
     public GUIStyle guiEmptyStyle;
 
-    int[] levelInPlayerNotMove = new int[13] { 3, 4, 5, 6, 10, 11, 12, 13, 16, 20, 21, 22, 23 };
+    int[] levelInPlayerNotMove = new int[] { 3, 4, 5, 6, 10, 11, 12, 13, 16, 20, 21, 22, 23 };
     public GameObject[] scens;
     public Transform[] scenPositions;
     public Vector3[] sceneRotaion;
